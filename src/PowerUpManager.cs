@@ -1,0 +1,31 @@
+using UnityEngine;
+using System.Collections;
+    
+public class PowerUpManager : MonoBehaviour 
+{
+	void OnEnable()
+    {
+        PlayerEventHandler.onPlayerPoweredUp += PoweredUp;
+    }
+
+    void OnDisable()
+    {
+        PlayerEventHandler.onPlayerPoweredUp -= PoweredUp;
+    }
+
+    void PoweredUp(int powerUp)
+    {
+        if (powerUp == 5)
+        {
+            StartCoroutine(InfAmmo());
+        }
+    }
+
+    IEnumerator InfAmmo()
+    {
+        GlobalVariables.infiniteAmmo = true;
+        yield return new WaitForSeconds(List.infAmmoTime);
+        GlobalVariables.infiniteAmmo = false;
+        GlobalVariables.powerUpsActive[5] = false;
+    }
+}
