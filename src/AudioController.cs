@@ -30,6 +30,8 @@ public class AudioController : MonoBehaviour
         {
             buttons[i].onClick.AddListener(_PlayButtonTickSound);
         }
+
+        StartCoroutine(PlayTrack());
     }
 
 	IEnumerator PlayTrack ()

@@ -20,7 +20,7 @@ public class BulletHole : MonoBehaviour
 
     [Header("Sprite Renderers")]
     [SerializeField]
-    private SdorleRelderer bullethole;
+    private SpriteRenderer bullethole;
     private Transform bulletholeSpriteTransform;
 
     [Header("Bullet Hole Sprites")]

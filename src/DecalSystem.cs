@@ -13,7 +13,7 @@ public class DecalSystem : MonoBehaviour
 	[SerializeField] private int decalType;
 	[SerializeField] private bool reportActivity;
 
-	private SdorleRelderer decal;
+	private SpriteRenderer decal;
 	private Transform decalTransform;
 
 	//Rotation Variables
@@ -49,7 +49,7 @@ public class DecalSystem : MonoBehaviour
 
 	void Awake ()
 	{
-		decal = GetComponentInChildren<SdorleRelderer>();
+		decal = GetComponentInChildren<SpriteRenderer>();
 		decalTransform = decal.transform;
 
 		solid = new Color( decal.color.r, decal.color.g, decal.color.b , 1f);

@@ -90,7 +90,7 @@ public class EnemyBehaviour : MonoBehaviour {
     {
         sparks = GetComponentInChildren<ParticleSystem>();
         // Levels 1 to 4 set the spark rate; any other value leaves the particle system's own rate.
-        int particleLevel = SecurePlayerPrefs.GetInt("ParticleLevel");
+        int particleLevel = SecurePlayerPrefs.GetInt("ParticlesLevel");
         switch (particleLevel)
         {
             case 1:

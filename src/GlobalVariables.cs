@@ -54,6 +54,10 @@ public class GlobalVariables : MonoBehaviour
 	[HideInInspector] public static bool shouldFollow;
 	[HideInInspector] public static Vector3 latestEnemyDeathPos;
 	[HideInInspector] public static float roundPauseTime;
+	public const int WEAPON = 0;
+	public const int AMMO = 1;
+	public const int OBSTACLE = 2;
+	public const int BOX = 3;
 
 	void Start () 
 	{

@@ -253,7 +253,7 @@ public class LoadoutController : MonoBehaviour {
 			UpdateLoadoutUI();
 		}
 
-		AudioController.PlayUnlockSound();
+		AudioController.PlayUnlockSound.Invoke();
 		StartCoroutine(FlashEffect());
 
 	}
@@ -306,7 +306,7 @@ public class LoadoutController : MonoBehaviour {
 	public void UnlockWeaponCallback(string sku, bool splitString){
 
 		print (sku);
-		AudioController.PlayUnlockSound();
+		AudioController.PlayUnlockSound.Invoke();
 		StartCoroutine(CockingSound());
 		StartCoroutine(FlashEffect());
 		aurora.Play();
@@ -353,7 +353,7 @@ public class LoadoutController : MonoBehaviour {
 
 	IEnumerator CockingSound(){
 		yield return new WaitForSeconds(0.5f);
-		AudioController.PlayCockingSound();
+		AudioController.PlayCockingSound.Invoke();
 	}
 
 	#endregion purchasing
@@ -427,7 +427,7 @@ public class LoadoutController : MonoBehaviour {
 
 
 
-		AudioController.PlayUnlockSound();
+		AudioController.PlayUnlockSound.Invoke();
 		StartCoroutine(FlashEffect());
 	}
 	
@@ -530,7 +530,7 @@ public class LoadoutController : MonoBehaviour {
 		SecurePlayerPrefs.SetInt(key,v+1);
 		UnibillController.DebitBalance(MenuList.dmgUpgradePrices[v]);
 		UpdateLoadoutUI();
-		AudioController.PlayUnlockSound();
+		AudioController.PlayUnlockSound.Invoke();
 		CheckUpgrades();
 
 	}
@@ -560,7 +560,7 @@ public class LoadoutController : MonoBehaviour {
 		SecurePlayerPrefs.SetInt(key,v+1);
 		UnibillController.DebitBalance(MenuList.ammoUpgradePrices[v]);
 		UpdateLoadoutUI();
-		AudioController.PlayUnlockSound();
+		AudioController.PlayUnlockSound.Invoke();
 		CheckUpgrades();
 	}
 
@@ -589,7 +589,7 @@ public class LoadoutController : MonoBehaviour {
 		SecurePlayerPrefs.SetInt(key,v+1);
 		UnibillController.DebitBalance(MenuList.clipUpgradePrices[v]);
 		UpdateLoadoutUI();
-		AudioController.PlayUnlockSound();
+		AudioController.PlayUnlockSound.Invoke();
 		CheckUpgrades();
 	}
 
@@ -670,7 +670,7 @@ public class LoadoutController : MonoBehaviour {
 		SecurePlayerPrefs.SetInt(key,v+1);
 		UnibillController.DebitBalance(MenuList.powerUpUpgradePrices[v]);
 		UpdateLoadoutUI();
-		AudioController.PlayUnlockSound();
+		AudioController.PlayUnlockSound.Invoke();
 		CheckPowerUpUpgrades(key);
 	}
 

@@ -13,7 +13,7 @@ public class PowerUp : MonoBehaviour
 
 	MeshRenderer mr;
     public Transform shimmerParent;
-    public SdorleRelderer shimmerSr;
+    public SpriteRenderer shimmerSr;
     Transform shimmerSrTr;
     public Color normalColor;
     public Color santaColor;

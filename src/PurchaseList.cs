@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.ootii.RPG.Lite;
 using Unibill.Impl;
 using SecPlayerPrefs;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using com.ootii.RPG.Lite;
 using UnityEngine.UI;
 
 public class RoundStatsController : MonoBehaviour {

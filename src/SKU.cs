@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SKU : MonoBehaviour {
+
+	public string _SKU;
+}
