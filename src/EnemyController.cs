@@ -124,6 +124,8 @@ public class EnemyController : MonoBehaviour {
     /// <param name="round">The round number.</param>
     void NewRound(int round)
     {
+        CalcEnemyStats(round);
+
         // A boss joins on rounds 3, 6, 9 and so on, alongside the regular enemies.
         if (round % 3 == 0)
             SpawnBoss();
@@ -132,8 +134,6 @@ public class EnemyController : MonoBehaviour {
 	    killsThisRound = 0;
         roundEnemyAmount =  GlobalVariables.currentRoundEnemyAmount;
 		StartCoroutine(_SpawnEnemy());
-
-        CalcEnemyStats(round);
     }
 
 

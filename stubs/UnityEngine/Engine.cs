@@ -511,7 +511,7 @@ namespace UnityEngine
 				bool engineType = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
+					bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), false);
 					if (engineType || serialized)
 						f.SetValue(target, CopyValue(f.GetValue(source), map));
 				}
@@ -552,7 +552,7 @@ namespace UnityEngine
 					copy.Add(CopyValue(item, map));
 				return copy;
 			}
-			if (type.IsSerializable || type.Assembly == typeof(Object).Assembly)
+			if (type.IsDefined(typeof(SerializableAttribute), false) || type.Assembly == typeof(Object).Assembly)
 			{
 				object copy = Activator.CreateInstance(type, true);
 				CopyFields(value, copy, map);
