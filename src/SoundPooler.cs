@@ -1,62 +1,15 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
-/// Makes each pool's sound objects ahead from its prefab (kept inactive, so the instances are
-/// inactive too) and hands out a free one; the caller places and activates it.
+/// Pools the scene's sound objects, by type.
 /// </summary>
-public class SoundPooler : MonoBehaviour {
+public class SoundPooler : Pooler<SoundPooler.ObjectType> {
 
 	public static SoundPooler current;
 
 	public enum ObjectType { ExlosionSound, HitMetalSound }
 
-	[System.Serializable]
-	public class Pool {
-		public ObjectType type;
-		public GameObject prefab;
-		public int amount;
-	}
-
-	public Pool[] pools;
-
-	List<GameObject>[] pooledObjects;
-
-	void Awake()
+	protected override void Awake()
 	{
 		current = this;
-
-		pooledObjects = new List<GameObject>[pools.Length];
-		for (int i = 0; i < pools.Length; i++)
-		{
-			pooledObjects[i] = new List<GameObject>();
-			for (int j = 0; j < pools[i].amount; j++)
-			{
-				pooledObjects[i].Add(Instantiate(pools[i].prefab));
-			}
-		}
-	}
-
-	public GameObject GetPooledObject(ObjectType type)
-	{
-		for (int i = 0; i < pools.Length; i++)
-		{
-			if (pools[i].type != type)
-				continue;
-
-			for (int j = 0; j < pooledObjects[i].Count; j++)
-			{
-				if (!pooledObjects[i][j].activeInHierarchy)
-				{
-					return pooledObjects[i][j];
-				}
-			}
-
-			// None is free: the pool grows by one.
-			GameObject go = Instantiate(pools[i].prefab);
-			pooledObjects[i].Add(go);
-			return go;
-		}
-		return null;
+		base.Awake();
 	}
 }
