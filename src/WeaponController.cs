@@ -162,6 +162,7 @@ public class WeaponController : MonoBehaviour
 		{
 			// First remove the old weapon
 			availableWeapons.Remove(activeWeapon);
+			activeWeaponVariables.Remove(activeWeapon.GetComponent<WeaponVariables>());
 			// Only the gun held when the switch started is dropped. The new gun was appended last,
 			// so it stays.
 			activeWeapon.SetActive(false);
