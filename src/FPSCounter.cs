@@ -24,7 +24,7 @@ public class FPSCounter : MonoBehaviour {
 	}
 	
 	void Update(){
-		deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
+		deltaTime += (Time.unscaledDeltaTime - deltaTime) * 0.1f;
 		msec = deltaTime * 1000.0f;
 		fps = 1.0f / deltaTime;
 	}

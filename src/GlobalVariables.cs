@@ -62,6 +62,7 @@ public class GlobalVariables : MonoBehaviour
 	void Start () 
 	{
 		infiniteAmmo = false;
+		missingAmmo = false;
 		powerUpsActive.Clear();
 		santaPowerUpActive = false;
 		preferredPowerUp = 0;

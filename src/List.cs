@@ -12,9 +12,25 @@ public static class List {
 	public const int PUInfAmmo = 5;
 
 	//Power up times
-	public static float doubleSpeedTime = 15;
-	public static float doubleDmgTime = 15;
-	public static float slowMoTime = 10;
-	public static float infAmmoTime = 15;
+	public static float doubleSpeedTime;
+	public static float doubleDmgTime;
+	public static float slowMoTime;
+	public static float infAmmoTime;
 	public static float powerUpLifeTime = 15;
+
+	static List()
+	{
+		ResetTimes();
+	}
+
+	/// <summary>
+	/// Back to the times without perks, so each game adds its perk levels once.
+	/// </summary>
+	public static void ResetTimes()
+	{
+		doubleSpeedTime = 15;
+		doubleDmgTime = 15;
+		slowMoTime = 10;
+		infAmmoTime = 15;
+	}
 }

@@ -41,6 +41,7 @@ public class PowerUpController : MonoBehaviour
 
 	void ApplyUpgrades()
 	{
+		List.ResetTimes();
 		int speedLvl = SecPlayerPrefs.SecurePlayerPrefs.GetInt("PERK_SPEED");
 		int dmgLvl = SecPlayerPrefs.SecurePlayerPrefs.GetInt("PERK_DAMAGE");
 		int slowmoLvl = SecPlayerPrefs.SecurePlayerPrefs.GetInt("PERK_SLOWMO");
