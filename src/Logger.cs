@@ -28,6 +28,9 @@ public class Logger : MonoBehaviour {
 
 	public static void AddLogMsg(string msg){
 		logMsg.Add(msg);
+		if(logMsg.Count > logLimit){
+			logMsg.RemoveAt(0);
+		}
 		UpdateLog();
 	}
 

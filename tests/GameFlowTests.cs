@@ -506,6 +506,8 @@ public class GameFlowTests : Game
 		if (on)
 			Assert.Matches(@"^\d+ fps \(\d+\.\d ms\)$", Text("fpsCounter"));
 		Assert.Equal(on, Find<Text>("Log").enabled);
+		Assert.Equal(3, Text("Log").Split('\n').Length - 1);
+		Assert.EndsWith("billing:INIT_SUCCESS", Text("Log"));
 		Assert.Equal(on, GameObject.Find("MiniMap") != null);
 		Assert.Equal(on ? new Vector2(120, 80) : new Vector2(0, 0), ((RectTransform)ui.shootButton.transform).anchoredPosition);
 		Assert.Equal(on ? new Color(1, 0.2f, 0, 1) : new Color(0, 0, 0, 0), ui.shootButton.GetComponent<Image>().color);
