@@ -58,7 +58,6 @@ namespace UnityEngine
 		readonly Vector3[] positions = new Vector3[2];
 
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition(int index) { return positions[index]; }
 	}
 
 	public class ParticleSystem : Component
@@ -91,7 +90,6 @@ namespace UnityEngine
 		string playing;
 
 		public bool isPlaying { get { return playing != null; } }
-		public bool IsPlaying(string name) { return playing == name; }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -149,7 +147,5 @@ namespace UnityEngine.Audio
 			parameters[name] = value;
 			return true;
 		}
-
-		public bool GetFloat(string name, out float value) { return parameters.TryGetValue(name, out value); }
 	}
 }

@@ -80,9 +80,9 @@ namespace UnityEngine.EventSystems
 {
 	public class EventSystem : Behaviour
 	{
-		public GameObject currentSelectedGameObject { get; private set; }
+		GameObject selected;
 
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+		public void SetSelectedGameObject(GameObject selected) { this.selected = selected; }
 	}
 
 	public class StandaloneInputModule : Behaviour
