@@ -152,7 +152,7 @@ public static class Program
 
 	/// <summary>The scene's name and time, the main camera, every active enabled Text, every shown
 	/// CanvasGroup and every active Button.</summary>
-	public static void Screen()
+	static void Screen()
 	{
 		Console.WriteLine("scene " + Application.loadedLevelName + ", time " + Time.time.ToString("F2", CultureInfo.InvariantCulture));
 		Camera cam = Camera.main;
