@@ -51,7 +51,7 @@ public static class Program
 				Hold<CNTouchpad>("Touchpad", words);
 				break;
 			case "axis":
-				Engine.SetAxis(words[1], Number(words[2]));
+				Engine.SetAxis(string.Join(" ", words.Skip(1).Take(words.Length - 2)), Number(words[words.Length - 1]));
 				break;
 			case "key":
 				Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));

@@ -21,8 +21,8 @@ public class CombatTests : Game
 			Command(control, h, v);
 		else
 		{
-			Command("axis", control == "pad" ? "Mouse X" : "Horizontal", h);
-			Command("axis", control == "pad" ? "Mouse Y" : "Vertical", v);
+			Command(("axis " + (control == "pad" ? "Mouse X " : "Horizontal ") + h).Split(' '));
+			Command(("axis " + (control == "pad" ? "Mouse Y " : "Vertical ") + v).Split(' '));
 		}
 	}
 
@@ -358,7 +358,7 @@ public class CombatTests : Game
 		Load(1);
 		Wait(4.1f);
 		GameObject enemy = Enemy(-distance - (head ? 0.25f : 0.3f));
-		GlobalVariables.latestPlayerHits = Physics.RaycastAll(new Vector3(0, head ? 1.7f : 1f, 0), new Vector3(0, 0, -1), 100, 1 << 9 | 1 << 12 | 1 << 14 | 1 << 15);
+		GlobalVariables.latestPlayerHits = Physics.RaycastAll(new Vector3(0, head ? 1.47f : 1f, 0), new Vector3(0, 0, -1), 100, 1 << 9 | 1 << 12 | 1 << 14 | 1 << 15);
 		Call("GameEventHandler", "FireGameEventHit");
 		Assert.Equal(100 - damage, Health(enemy), 3);
 		Assert.Equal(damage > 0 ? 310 : 300, StatsController.points);

@@ -133,7 +133,7 @@ public class GameFlowTests : Game
 	[InlineData(270f, "OpenStoreButton", null)]
 	[InlineData(90f, "BuyAmmoButton", "Cost: 1000")]
 	[InlineData(180f, "BuyObstacleButton", "Cost: 1200")]
-	[InlineData(315f, "ShowAmmoBoxButton", "Cost: 3650")]
+	[InlineData(330f, "ShowAmmoBoxButton", "Cost: 3650")]
 	public void LookingAtAnInteractableShowsItsButtonAndPrice(float yaw, string button, string price)
 	{
 		Load(1);
@@ -147,6 +147,17 @@ public class GameFlowTests : Game
 		Look(0);
 		Assert.Empty(Buttons().Intersect(interactionButtons));
 		Assert.False(priceText.enabled);
+	}
+
+	[Fact]
+	public void TurningFromTheAmmoBoxToTheStorePassesEmptyViewAndShowsOnlyTheStoresButton()
+	{
+		Load(1);
+		Wait(1);
+		for (float yaw = 330; yaw >= 270; yaw -= 10)
+			Look(yaw);
+		Assert.Equal(new[] { "OpenStoreButton" }, Buttons().Intersect(interactionButtons));
+		Assert.False(Find<Text>("price").enabled);
 	}
 	#endregion
 
@@ -242,7 +253,7 @@ public class GameFlowTests : Game
 	{
 		Load(1);
 		Wait(1);
-		Look(315);
+		Look(330);
 		Earn(3650 + 500);
 		Buy("AMMO_BOX");
 		Wait(0.5f);

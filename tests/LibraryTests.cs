@@ -10,8 +10,7 @@ public class LibraryTests : Game
 	[Fact]
 	public void SecurePrefsKeepValuesEncryptedAndTheDemoLogsWhatItSavedAsXml()
 	{
-		new GameObject("Demo").AddComponent<SecurePlayerPrefsDemo>();
-		Engine.Step();
+		Load(3);
 		Assert.Equal(new[] { "0.1", "True", "100", "amazing!", "True", "10", "tester" }, console.ToString().Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
 		Assert.DoesNotContain("amazing", PlayerPrefs.GetString("string"));
 		Assert.DoesNotContain("tester", PlayerPrefs.GetString("name"));

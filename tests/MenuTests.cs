@@ -21,9 +21,12 @@ public class MenuTests : Game
 		Assert.Equal("300", Text("creditsMain"));
 		AudioSource[] sources = Find<AudioController>("Menu").GetComponents<AudioSource>();
 		Assert.True(sources[0].isPlaying);
-		Assert.NotNull(sources[0].clip);
+		AudioClip first = sources[0].clip;
+		Wait(first.length + 2);
+		Assert.NotSame(first, sources[0].clip);
 		Find<Button>("TwitterButton").onClick.Invoke();
 		Assert.True(sources[2].isPlaying);
+		Assert.Contains("Application.OpenURL: http", console.ToString());
 
 		Load(1);
 		Load(0);
@@ -43,7 +46,7 @@ public class MenuTests : Game
 	static void Buy(string sku)
 	{
 		Call("Loadout", "SelectWeapon", sku);
-		Call("Loadout", "UnlockWeapon");
+		Call("UnlockButton", "onClick");
 	}
 
 	static void Repeat(int times, string method, string argument = null)
@@ -240,7 +243,7 @@ public class MenuTests : Game
 		Assert.True(SecurePlayerPrefs.GetBool("MAP_02_UNLOCKED"));
 		Assert.Equal(300, Balance);
 
-		Call("LevelSelect", "Back");
+		Call("BackButton", "onClick");
 		Wait(2);
 		Assert.InRange(map1.anchoredPosition.x, -1f, 1f);
 		Assert.NotNull(GameObject.Find("BackToMenuButton"));

@@ -128,11 +128,14 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool isPlaying;
+		float playingUntil = float.NegativeInfinity;
 
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip oneShot) { isPlaying = true; }
+		/// <summary>True until the clip's length has passed since it was played.</summary>
+		public bool isPlaying { get { return Time.time < playingUntil; } }
+
+		public void Play() { playingUntil = Time.time + (clip != null ? clip.length : 0f); }
+		public void Stop() { playingUntil = float.NegativeInfinity; }
+		public void PlayOneShot(AudioClip oneShot) { playingUntil = System.Math.Max(playingUntil, Time.time + oneShot.length); }
 	}
 }
 
