@@ -94,7 +94,7 @@ public class BulletHole : MonoBehaviour
     // Called from OnEnable (this class).
     private void CheckPositioning()
     {
-        bulletholeSpriteTransform.localRotation = Quaternion.Euler(new Vector3(bulletholeSpriteTransform.localRotation.x, bulletholeSpriteTransform.localRotation.y, Random.Range(minRandomRotation, maxRandomRotation)));
+        bulletholeSpriteTransform.localRotation = Quaternion.Euler(new Vector3(bulletholeSpriteTransform.localEulerAngles.x, bulletholeSpriteTransform.localEulerAngles.y, Random.Range(minRandomRotation, maxRandomRotation)));
 
         direction = transform.forward;
 

@@ -16,7 +16,8 @@ public class CameraMovementScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		RotateTouchpad = GameObject.FindGameObjectWithTag("Touchpad").GetComponent<CNTouchpad>();
+		GameObject touchpadObject = GameObject.FindGameObjectWithTag("Touchpad");
+		if (touchpadObject != null) RotateTouchpad = touchpadObject.GetComponent<CNTouchpad>();
 		
 		if(RotateTouchpad == null){
 			Debug.LogWarning("No touchpad/joystick found!");
@@ -47,9 +48,9 @@ public class CameraMovementScript : MonoBehaviour {
 
 		if (dead) { return; }
 
-		if (RotateTouchpad != null) {
-			// The touchpad drives rotation unless the gamepad option is set; even the mouse or
-			// gamepad branch runs only when a touchpad was found.
+		if (RotateTouchpad != null || ctr) {
+			// The touchpad drives rotation unless the gamepad option is set; the mouse or gamepad
+			// needs no touchpad.
 			if (!ctr) {
 				// rotates the camera by velocity			
 				float playerEulerAnglesY = _parentTransformCache.localEulerAngles.y + (RotateTouchpad.GetAxis("Horizontal") * rotationSpeed); // get the heading

@@ -70,9 +70,9 @@ public class CameraRecoil : MonoBehaviour
     void Start()
     {
         weaponCam = transform;
-        originalRotationX = weaponCam.localRotation.x;
-        originalRotationY = weaponCam.localRotation.y;
-        originalRotationZ = weaponCam.localRotation.z;
+        originalRotationX = weaponCam.localEulerAngles.x;
+        originalRotationY = weaponCam.localEulerAngles.y;
+        originalRotationZ = weaponCam.localEulerAngles.z;
     }
 
 	void WeaponEnabled()

@@ -66,7 +66,7 @@ public class DecalSystem : MonoBehaviour
 
 		if (CheckPositioning())
 		{
-			GlobalVariables.activeBloodSplatterAmount++;
+			if (reportActivity && decalType == 2) GlobalVariables.activeBloodSplatterAmount++;
 
 			if (disableDecal)
 			{
@@ -84,7 +84,7 @@ public class DecalSystem : MonoBehaviour
 	{
 		if(useRandomRotation)
 		{
-			decalTransform.localRotation = Quaternion.Euler(new Vector3(decalTransform.localRotation.x, decalTransform.localRotation.y, UnityEngine.Random.Range(minRandomRotation, maxRandomRotation)));
+			decalTransform.localRotation = Quaternion.Euler(new Vector3(decalTransform.localEulerAngles.x, decalTransform.localEulerAngles.y, UnityEngine.Random.Range(minRandomRotation, maxRandomRotation)));
 		}
 
 		if (useRandomScale)
@@ -124,7 +124,7 @@ public class DecalSystem : MonoBehaviour
 
 		yield return new WaitForSeconds(fadeTime);
 
-        GlobalVariables.activeBloodSplatterAmount--;
+        if (reportActivity && decalType == 2) GlobalVariables.activeBloodSplatterAmount--;
 
 		gameObject.SetActive(false);
 	}

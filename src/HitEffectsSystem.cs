@@ -39,7 +39,7 @@ public class HitEffectsSystem : MonoBehaviour
 
             if (tag.Contains("Char"))
             {
-                metalParticleSystem.SetActive(true);
+                concreteParticleSystems.SetActive(true);
             }
         }
     }

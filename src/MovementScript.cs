@@ -89,7 +89,8 @@ public class MovementScript : MonoBehaviour {
 		UpdateMoveSpeed();
 		
 		// initialize touchpad
-		MovementJoystick = GameObject.FindGameObjectWithTag("Joystick").GetComponent<CNJoystick>();
+		GameObject joystickObject = GameObject.FindGameObjectWithTag("Joystick");
+		if (joystickObject != null) MovementJoystick = joystickObject.GetComponent<CNJoystick>();
 		
 		if(MovementJoystick == null){
 			Debug.LogWarning("No touchpad/joystick found!");
@@ -107,10 +108,12 @@ public class MovementScript : MonoBehaviour {
 		float h;
 		float v;
 		
-		float h_joy;
-		float v_joy;
-		h_joy = MovementJoystick.GetAxis("Horizontal");
-		v_joy = MovementJoystick.GetAxis("Vertical");
+		float h_joy = 0;
+		float v_joy = 0;
+		if (MovementJoystick != null) {
+			h_joy = MovementJoystick.GetAxis("Horizontal");
+			v_joy = MovementJoystick.GetAxis("Vertical");
+		}
 		float h_vClassic = Input.GetAxis ("Horizontal");
 		float v_vClassic = Input.GetAxis ("Vertical");
 		

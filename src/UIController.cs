@@ -357,14 +357,14 @@ public class UIController : MonoBehaviour
     #region Pause UI
     private void Update()
     {
-        // Escape and the menu key both pause the game.
+        // Escape and the menu key both pause the game, or resume it when paused.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            Pause(true);
+            Pause(!GlobalVariables.gamePaused);
         }
         if (Input.GetKeyDown(KeyCode.Menu))
         {
-            Pause(true);
+            Pause(!GlobalVariables.gamePaused);
         }
     }
 

@@ -48,19 +48,16 @@ public class WeaponAiming : MonoBehaviour
         
         currentPos = hipfirePos;
         
-        Vector3 initialPoint = weapon.position;
+        // The reticle's signed offset from the weapon, in the weapon's parent space like aimingPos.
+        Vector3 reticleOffset = weapon.parent.InverseTransformPoint(reticlePos.position) - hipfirePos;
 
-        Vector3 reticleFocusedYPos = new Vector3(initialPoint.x, reticlePos.position.y, initialPoint.z);
-        Vector3 reticleFocusedXPos = new Vector3(reticlePos.position.x, initialPoint.y, initialPoint.z);
-        Vector3 reticleFocusedZPos = new Vector3(initialPoint.x, initialPoint.y, reticlePos.position.z);
-
-        float distanceToHorizontalReticle = Vector3.Distance(initialPoint, reticleFocusedYPos);
-        float distanceToverticalReticle = Vector3.Distance(initialPoint, reticleFocusedXPos);
-        float distanceToZReticle = Vector3.Distance(initialPoint, reticleFocusedZPos);
+        float distanceToHorizontalReticle = reticleOffset.y;
+        float distanceToverticalReticle = reticleOffset.x;
+        float distanceToZReticle = reticleOffset.z;
         
         aimingPos = new Vector3(
             aimingPos.x - distanceToverticalReticle,
-            aimingPos.y + distanceToHorizontalReticle,
+            aimingPos.y - distanceToHorizontalReticle,
             aimingPos.z - distanceToZReticle);
     }
     

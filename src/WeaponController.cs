@@ -140,6 +140,11 @@ public class WeaponController : MonoBehaviour
 	/// </summary>
 	private IEnumerator ChangeWeapon( GameObject weapon )
 	{
+		// A new gun waits for a running switch or swing to end, so it is still equipped.
+		while(weapon != null && (GlobalVariables.changingWeapons == true || GlobalVariables.isMeleeing == true))
+		{
+			yield return null;
+		}
 		// Cant switch right now
 		if(GlobalVariables.changingWeapons == true || GlobalVariables.isMeleeing == true)
 		{

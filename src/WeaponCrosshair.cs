@@ -76,6 +76,10 @@ public class WeaponCrosshair : MonoBehaviour
                     currentColor = new Color(fullValue, fullValue, fullValue, currentColor.a);
                 }
             }
+            else
+            {
+                currentColor = new Color(fullValue, fullValue, fullValue, currentColor.a);
+            }
             yield return new WaitForSeconds(_sightUpdateRate);
         }
     }

@@ -112,7 +112,8 @@ public class WeaponShoot : MonoBehaviour
 
 	void CoolDown ()
 	{
-		canShoot = true;
+		// Semi-auto fires again only after the trigger is released (PlayerStoppedShooting).
+		if (firingMode != 2) canShoot = true;
 	}
 
 	void Aiming ()

@@ -30,10 +30,12 @@ public class WeaponSway : MonoBehaviour
 
     void Start ()
     {
-        Touchpad = GameObject.FindGameObjectWithTag("Touchpad").GetComponent<CNTouchpad>();
+        GameObject touchpadObject = GameObject.FindGameObjectWithTag("Touchpad");
+        if (touchpadObject != null) Touchpad = touchpadObject.GetComponent<CNTouchpad>();
         if (Touchpad == null) Debug.LogWarning("No touchpad found!");
 
-        Joystick = GameObject.FindGameObjectWithTag("Joystick").GetComponent<CNJoystick>();
+        GameObject joystickObject = GameObject.FindGameObjectWithTag("Joystick");
+        if (joystickObject != null) Joystick = joystickObject.GetComponent<CNJoystick>();
         if (Joystick == null) Debug.LogWarning("No joystick found!");
 
         cameraOriginalX = weaponCam.localPosition.x;

@@ -26,6 +26,18 @@ public class CombatTests : Game
 		}
 	}
 
+	/// <summary>Loads the scene; with a gamepad, without the on-screen joystick and touchpad.</summary>
+	static void Load(int scene, bool gamepad)
+	{
+		Engine.LoadScene(scene);
+		if (gamepad)
+		{
+			GameObject.FindGameObjectWithTag("Joystick").SetActive(false);
+			GameObject.FindGameObjectWithTag("Touchpad").SetActive(false);
+		}
+		Engine.Step();
+	}
+
 	/// <summary>Taps fire once per shot, one frame each.</summary>
 	static void Tap(int shots)
 	{
@@ -148,7 +160,7 @@ public class CombatTests : Game
 	{
 		SecurePlayerPrefs.SetFloat("PlayerSens", 30);
 		SecurePlayerPrefs.SetBool("UseGamepad", gamepad);
-		Load(1);
+		Load(1, gamepad);
 		Wait(1);
 		Hold(gamepad, "pad", "1", "0");
 		Wait(0.15f);
@@ -177,7 +189,7 @@ public class CombatTests : Game
 		SecurePlayerPrefs.SetFloat("FOV", 75);
 		SecurePlayerPrefs.SetFloat("FOVAiming", 45);
 		SecurePlayerPrefs.SetBool("UseGamepad", gamepad);
-		Load(1);
+		Load(1, gamepad);
 		Wait(1);
 		Assert.Equal(75f, Camera.main.fieldOfView, 0);
 		Hold(gamepad, "pad", "1", "0");
@@ -197,30 +209,37 @@ public class CombatTests : Game
 
 	// Job 15
 	[Fact]
-	public void HoldingFireShootsAtThePistolsRateUsingBulletsAndAnEmptyClipOrReloadRefillsFromTheReserve()
+	public void HoldingFireShootsOnceWithTheSemiAutoPistolAndAtTheSmgsRateUsingBulletsAndAnEmptyClipOrReloadRefillsFromTheReserve()
 	{
-		Load(1);
+		// The camera is set at a tilt in the scene, which the recoil comes back to.
+		Engine.LoadScene(1);
+		Camera.main.transform.localEulerAngles = new Vector3(0, 0, 5);
 		Wait(1);
 		GameObject pistol = Held();
 		Input(Fire);
 		Wait(0.5f);
 		Input(Release);
-		Assert.Equal("5 / 80", Text("ammoText"));
-		Assert.NotEqual(Quaternion.identity, Camera.main.transform.localRotation);
+		Assert.Equal("7 / 80", Text("ammoText"));
+		Assert.NotEqual(Quaternion.Euler(0, 0, 5), Camera.main.transform.localRotation);
 		Assert.True(pistol.GetComponents<AudioSource>()[1].isPlaying);
 		Assert.True(Field<ParticleSystem>(pistol.GetComponent<WeaponEffects>(), "muzzleFlash").isPlaying);
 		Assert.NotEmpty(Object.FindObjectsOfType<Cartridge>());
 
-		Input(Fire);
-		Wait(1);
-		Input(Release);
+		Tap(7);
 		Assert.Equal("0 / 80", Text("ammoText"));
 		Wait(1.6f);
 		Assert.Equal("8 / 72", Text("ammoText"));
+		Assert.Equal(5f, Camera.main.transform.localEulerAngles.z, 1);
 		Tap(3);
 		Input("FireInputEventReload");
 		Wait(1.6f);
 		Assert.Equal("9 / 68", Text("ammoText"));
+
+		Buy("SMG_01");
+		Input(Fire);
+		Wait(0.5f);
+		Input(Release);
+		Assert.Equal("25 / 300", Text("ammoText"));
 	}
 
 	// Job 16
@@ -243,7 +262,7 @@ public class CombatTests : Game
 
 	// Job 17
 	[Fact]
-	public void AimingTightensSpreadSlowsMovingAndTurningNarrowsTheViewAndRaisesTheGunUntilToggledOff()
+	public void AimingTightensSpreadSlowsMovingAndTurningNarrowsTheViewAndBringsTheSightToTheAimingPointUntilToggledOff()
 	{
 		SecurePlayerPrefs.SetFloat("PlayerSens", 30);
 		SecurePlayerPrefs.SetFloat("PlayerSensAiming", 15);
@@ -273,9 +292,9 @@ public class CombatTests : Game
 		Assert.Equal(70f, Camera.main.fieldOfView, 0);
 		Input(Aim);
 		Wait(1);
-		// The gun's aiming point, (0, -0.1, 0.3), shifted by the iron sight's reticle offset (0.01, 0.12, 0.05).
+		// The gun's aiming point, (0, -0.1, 0.3), less the iron sight's reticle offset (0.01, 0.12, 0.05).
 		Transform model = Field<Transform>(gun.GetComponent<WeaponAiming>(), "weapon");
-		Assert.Equal(new Vector3(-0.01f, 0.02f, 0.25f).ToString(), model.localPosition.ToString());
+		Assert.Equal(new Vector3(-0.01f, -0.22f, 0.25f).ToString(), model.localPosition.ToString());
 	}
 
 	// Job 18
@@ -298,6 +317,16 @@ public class CombatTests : Game
 		Input(Switch);
 		Wait(1);
 		Assert.Equal(WeaponContainer.PISTOL_01, Held());
+
+		// A gun bought during a melee swing is equipped once the swing ends, in place of the held one.
+		Buy("MELEE_01");
+		Input("FireInputEventStartedMelee");
+		Engine.Step();
+		Input("FireInputEventStoppedMelee");
+		Buy("SMG_02");
+		Wait(1);
+		Assert.Equal(WeaponContainer.SMG_02, Held());
+		Assert.Equal(new[] { WeaponContainer.RIFLE_01, WeaponContainer.SMG_02 }, GlobalVariables.ownedWeapons.Where(w => !w.name.Contains("MELEE")));
 	}
 
 	// Job 19

@@ -432,10 +432,9 @@ public class GameFlowTests : Game
 		Load(1);
 		Wait(1);
 		Look(180);
-		Call("Input", "FireInputEventStartedShooting");
-		for (int i = 0; i < 60 && GlobalVariables.totalAmmo > 0; i++)
+		for (int i = 0; i < 300 && GlobalVariables.totalAmmo > 0; i++)
 		{
-			Wait(1);
+			Shoot(0.2f);
 			foreach (EnemyBehaviour e in UnityEngine.Object.FindObjectsOfType<EnemyBehaviour>())
 				e.Death();
 		}
