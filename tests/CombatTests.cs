@@ -91,7 +91,6 @@ public class CombatTests : Game
 
 	static GameObject Held() { return GlobalVariables.ownedWeapons.Single(w => w.activeSelf && !w.name.Contains("MELEE")); }
 
-	// Job 11
 	[Fact]
 	public void RoundOneStartsWithThreeEnemiesAndCountedKillsStartABiggerFasterRound()
 	{
@@ -124,7 +123,6 @@ public class CombatTests : Game
 		Assert.Equal(180f, Health(Enemies().Single().gameObject));
 	}
 
-	// Job 12
 	[Fact]
 	public void EnemiesSpawnAheadFollowAttackForFiftyAndBlowIntoPiecesWhenKilled()
 	{
@@ -152,7 +150,6 @@ public class CombatTests : Game
 		Assert.Equal(1, StatsController.kills);
 	}
 
-	// Job 13
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -178,7 +175,6 @@ public class CombatTests : Game
 		Assert.Equal(at, Player.position);
 	}
 
-	// Job 14
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -207,7 +203,6 @@ public class CombatTests : Game
 		Assert.Equal(90f, Head.eulerAngles.y, 1);
 	}
 
-	// Job 15
 	[Fact]
 	public void HoldingFireShootsOnceWithTheSemiAutoPistolAndAtTheSmgsRateUsingBulletsAndAnEmptyClipOrReloadRefillsFromTheReserve()
 	{
@@ -242,7 +237,6 @@ public class CombatTests : Game
 		Assert.Equal("25 / 300", Text("ammoText"));
 	}
 
-	// Job 16
 	[Fact]
 	public void AHeadshotCostsTheWeaponsDamageTimesOnePointEightAndPaysPointsForTheHitAndMoreForTheKill()
 	{
@@ -260,7 +254,6 @@ public class CombatTests : Game
 		Assert.Equal(1, StatsController.kills);
 	}
 
-	// Job 17
 	[Fact]
 	public void AimingTightensSpreadSlowsMovingAndTurningNarrowsTheViewAndBringsTheSightToTheAimingPointUntilToggledOff()
 	{
@@ -297,7 +290,6 @@ public class CombatTests : Game
 		Assert.Equal(new Vector3(-0.01f, -0.22f, 0.25f).ToString(), model.localPosition.ToString());
 	}
 
-	// Job 18
 	[Fact]
 	public void SwitchCyclesTheTwoCarriedGunsAndABoughtThirdReplacesTheHeldOne()
 	{
@@ -329,7 +321,6 @@ public class CombatTests : Game
 		Assert.Equal(new[] { WeaponContainer.RIFLE_01, WeaponContainer.SMG_02 }, GlobalVariables.ownedWeapons.Where(w => !w.name.Contains("MELEE")));
 	}
 
-	// Job 19
 	[Fact]
 	public void MeleeSwingsTheBoughtKnifeAndKillsAnEnemyInReach()
 	{
@@ -351,7 +342,6 @@ public class CombatTests : Game
 		Assert.Equal(WeaponContainer.PISTOL_01, Held());
 	}
 
-	// Job 20
 	[Fact]
 	public void DamageLowersHealthAndTheHpTextRegeneratesAfterADelayAndKillsAtZero()
 	{

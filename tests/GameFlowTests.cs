@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using SecPlayerPrefs;
 using Xunit;
 
-/// <summary>Jobs 21 to 27: death, interaction, store, prices, power-ups, pause and HUD settings in the game scenes.</summary>
+/// <summary>Death, interaction, store, prices, power-ups, pause and HUD settings in the game scenes.</summary>
 public class GameFlowTests : Game
 {
 	static readonly string[] interactionButtons = { "OpenStoreButton", "ShowAmmoBoxButton", "BuyAmmoButton", "BuyObstacleButton" };
