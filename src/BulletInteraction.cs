@@ -76,7 +76,7 @@ public class BulletInteraction : MonoBehaviour
 
     private void PoweredUp(int powerUp)
     {
-        if (powerUp == 3)
+        if (powerUp == List.PUDoubleDamage)
         {
             StartCoroutine(DoubleDmg());
         }
@@ -87,7 +87,7 @@ public class BulletInteraction : MonoBehaviour
         doubleDmg = true;
         yield return new WaitForSeconds(List.doubleDmgTime);
         doubleDmg = false;
-        GlobalVariables.powerUpsActive[3] = false;
+        GlobalVariables.powerUpsActive[List.PUDoubleDamage] = false;
     }
 
     private void HandleonHit()

@@ -60,7 +60,7 @@ public class LevelSelectController : MonoBehaviour
         else
         {
 			levelUisPositions[currentIndex] = new Vector2(0,0);
-			if (currentIndex < 1)
+			if (currentIndex < maxIndex)
 			{
 				levelUisPositions[currentIndex+1] = new Vector2(offScreenX, 0);
 			}

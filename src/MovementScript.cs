@@ -38,9 +38,9 @@ public class MovementScript : MonoBehaviour {
 	/// <summary>
 	/// Listens for the power up event
 	/// </summary>
-	/// <param name="powerUp">Type of power up; 2 is DoubleSpeed</param> 
+	/// <param name="powerUp">Type of power up</param> 
 	void PoweredUp (int powerUp) {
-		if (powerUp == 2) {
+		if (powerUp == List.PUDoubleSpeed) {
 			StartCoroutine(DoubleSpeed());
 		}
 	}
@@ -58,8 +58,7 @@ public class MovementScript : MonoBehaviour {
 		_notAimingSpeed = notAimingMovementSpeed;
 		_aimingSpeed = aimingMovementSpeed;
 		UpdateMoveSpeed();
-		// Index 2 matches the power-up id that PoweredUp checks.
-		GlobalVariables.powerUpsActive[2] = false;
+		GlobalVariables.powerUpsActive[List.PUDoubleSpeed] = false;
 	}
 
 	/// <summary>

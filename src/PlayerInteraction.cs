@@ -50,19 +50,19 @@ public class PlayerInteraction : MonoBehaviour {
 			string tag = hit.collider.tag;
 			if(tag.Contains("Store"))
 			{
-				GlobalVariables.typeOfStore = 0;
+				GlobalVariables.typeOfStore = GlobalVariables.WEAPON;
 			}
 			else if(tag.Contains("Box"))
 			{
-				GlobalVariables.typeOfStore = 3;
+				GlobalVariables.typeOfStore = GlobalVariables.BOX;
 			}
 			else if(tag.Contains("Ammo"))
 			{
-				GlobalVariables.typeOfStore = 1;
+				GlobalVariables.typeOfStore = GlobalVariables.AMMO;
 			}
 			else if(tag.Contains("Obstacle"))
 			{
-				GlobalVariables.typeOfStore = 2;
+				GlobalVariables.typeOfStore = GlobalVariables.OBSTACLE;
 			}
 			if(hit.collider.GetComponent<SKU>()!=null)
 			{

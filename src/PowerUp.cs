@@ -100,7 +100,7 @@ public class PowerUp : MonoBehaviour
 				return;
 			}
 			PlayerEventHandler.FirePlayerEventPoweredUp(thisPowerUp);
-			if (thisPowerUp != 1)
+			if (thisPowerUp != List.PUMaxAmmo)
 			{
 				GlobalVariables.powerUpsActive[thisPowerUp] = true;
 			}

@@ -88,7 +88,7 @@ public class PowerUpController : MonoBehaviour
                 && GlobalVariables.points < PurchaseList.ammoExpensive
 				&& !GlobalVariables.santaPowerUpActive)
 			{
-				GlobalVariables.preferredPowerUp = 1;
+				GlobalVariables.preferredPowerUp = List.PUMaxAmmo;
 				GlobalVariables.santaPowerUpActive = true;
 				SpawnPowerUp(noOptionsPos);
 			}

@@ -15,7 +15,7 @@ public class PowerUpManager : MonoBehaviour
 
     void PoweredUp(int powerUp)
     {
-        if (powerUp == 5)
+        if (powerUp == List.PUInfAmmo)
         {
             StartCoroutine(InfAmmo());
         }
@@ -26,6 +26,6 @@ public class PowerUpManager : MonoBehaviour
         GlobalVariables.infiniteAmmo = true;
         yield return new WaitForSeconds(List.infAmmoTime);
         GlobalVariables.infiniteAmmo = false;
-        GlobalVariables.powerUpsActive[5] = false;
+        GlobalVariables.powerUpsActive[List.PUInfAmmo] = false;
     }
 }

@@ -34,8 +34,8 @@ public class RuntimePriceScript : MonoBehaviour
         {
             return;
         }
-        float aE = 1000 + 100 * (round - increaseStart);
-        float aC = 500 + 100 * (round - increaseStart);
+        float aE = ammoExpensiveOriginal + 100 * (round - increaseStart);
+        float aC = ammoCheapOriginal + 100 * (round - increaseStart);
         aE = Mathf.Clamp(aE, 0, ammoExpensiveMax);
         aC = Mathf.Clamp(aC, 0, ammoCheapMax);
         PurchaseList.ammoExpensive = aE;

@@ -54,16 +54,16 @@ public class StoreController : MonoBehaviour
 		}
 		switch(GlobalVariables.typeOfStore)
 		{
-		case 0:
+		case GlobalVariables.WEAPON:
 			openStoreButton.SetActive(true);
 			break;
-		case 1:
+		case GlobalVariables.AMMO:
 			buyAmmoButton.SetActive(true);
 			break;
-		case 2:
+		case GlobalVariables.OBSTACLE:
 			buyObstacleButton.SetActive(true);
 			break;
-		case 3:
+		case GlobalVariables.BOX:
 			showAmmoButton.SetActive(true);
 			break;
 		}

@@ -44,7 +44,7 @@ public class TimeController : MonoBehaviour
 
 	void PoweredUp(int powerUp)
     {
-        if (powerUp == 4)
+        if (powerUp == List.PUSlowMo)
         {
             StartCoroutine(SlowMo());
         }
@@ -57,10 +57,10 @@ public class TimeController : MonoBehaviour
 
 	IEnumerator SlowMo()
 	{
-		ChangeTimeScale(0.5f);
+		ChangeTimeScale(slowMoTime);
         yield return new WaitForSeconds(List.slowMoTime);
         ChangeTimeScale(standardTime);
-        GlobalVariables.powerUpsActive[4] = false;
+        GlobalVariables.powerUpsActive[List.PUSlowMo] = false;
     }
 
     public void ChangeTimeScale(float scale)

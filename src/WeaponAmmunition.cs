@@ -122,7 +122,7 @@ public class WeaponAmmunition : MonoBehaviour
     
     private void PowerUp(int powerUp)
     {
-        if (powerUp == 1)
+        if (powerUp == List.PUMaxAmmo)
         {
             PowerUpAmmo();
         }
