@@ -157,9 +157,7 @@ public class BulletHole : MonoBehaviour
     // It parents the hole to the gameobject the ray hit, so that the hole moves and disappears together with that object.
     private void ParentBulletHole(RaycastHit hit)
     {
-        Transform trans = hit.transform;
-
-        transform.SetParent(trans);
+        transform.SetParent(hit.transform);
     }
     #endregion
 

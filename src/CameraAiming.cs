@@ -25,17 +25,13 @@ public class CameraAiming : MonoBehaviour
 
     void Update()
     {
-        // Setup smoothing
-        float fov = Mathf.Lerp(weaponCam.fieldOfView, currentFov, Time.deltaTime * smooth);
-        // Set FOV.
-        weaponCam.fieldOfView = fov;
+        // Set FOV, smoothed.
+        weaponCam.fieldOfView = Mathf.Lerp(weaponCam.fieldOfView, currentFov, Time.deltaTime * smooth);
     }
 
     void Aiming()
     {
-        bool aiming = GlobalVariables.aiming;
-
-        if (aiming)
+        if (GlobalVariables.aiming)
         {
             currentFov = fovAiming;
         }

@@ -84,8 +84,7 @@ public class CameraMovementScript : MonoBehaviour {
 	/// Update.
 	/// </summary>
 	void HandleonAiming () {
-		bool aiming = GlobalVariables.aiming;
-		if (aiming) {
+		if (GlobalVariables.aiming) {
 			rotationSpeed = rotationSpeedAiming;
 		}
 		else {

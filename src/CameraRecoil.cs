@@ -77,9 +77,7 @@ public class CameraRecoil : MonoBehaviour
 
 	void WeaponEnabled()
 	{
-		int recoilLevel = GlobalVariables.weaponRecoilLevel;
-
-		switch (recoilLevel)
+		switch (GlobalVariables.weaponRecoilLevel)
 		{
 		case 1:
 			currentMinCameraRecoilAmountX = minRecoilAmountXOne;

@@ -47,13 +47,11 @@ public class Cartridge : MonoBehaviour
 
     void CheckCartridgeType()
     {
-        int type = GlobalVariables.cartridgeType;
-
         small.SetActive(false);
         large.SetActive(false);
         shotgun.SetActive(false);
 
-        switch (type)
+        switch (GlobalVariables.cartridgeType)
         {
             case 0:
                 small.SetActive(true);

@@ -27,9 +27,7 @@ public class ClockController : MonoBehaviour {
 			string hour = currentTime.Hour.ToString();
 			string minute = currentTime.Minute.ToString();
 
-			char[] minArray =  minute.ToCharArray();
-
-			if(minArray.Length < 2){
+			if(minute.Length < 2){
 				minute = "0" + minute;
 			}
 

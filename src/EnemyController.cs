@@ -164,8 +164,7 @@ public class EnemyController : MonoBehaviour {
 
         #region Calc speed
         // Round 1 gives speed 1, round 4 gives 2, and round 10 about 3.16.
-        float calcSpeed = Mathf.Sqrt(round + 1);
-        enemySpeed = calcSpeed;
+        enemySpeed = Mathf.Sqrt(round + 1);
         #endregion
 
 
@@ -330,7 +329,6 @@ public class EnemyController : MonoBehaviour {
         float dist;
         GameObject spawnPos;
         int count = 0; //number of times while has been running
-        int gosLength = spawnPositions.Count; //number of spawnpositions
 
         do
         {
@@ -344,7 +342,7 @@ public class EnemyController : MonoBehaviour {
             if (dist < distanceFromPlayer)
                 return spawnPos;
 
-        } while (count < gosLength);
+        } while (count < spawnPositions.Count);
 
 
         // default to something if we did not find position in range

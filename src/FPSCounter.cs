@@ -32,8 +32,7 @@ public class FPSCounter : MonoBehaviour {
 	private IEnumerator UpdateFpsDisplay ()
 	{
 		while (true) {
-			string text = string.Format ("{1:0.} fps ({0:0.0} ms)", msec, fps);
-			fpsCounter.text = text;
+			fpsCounter.text = string.Format ("{1:0.} fps ({0:0.0} ms)", msec, fps);
 
 			if (fps < 20) {
 				fpsCounter.color = Color.red;

@@ -382,9 +382,7 @@ public class LoadoutController : MonoBehaviour {
 
 		unlockButton.gameObject.SetActive(!isWeapUnlocked);
 
-		string priceString = GetSKUInfo.GetSKUPriceString(sku);
-
-		priceText.text = priceString;
+		priceText.text = GetSKUInfo.GetSKUPriceString(sku);
 
 		if (GetSKUInfo.CreditsPurchase(sku)){
 			creditsIcon.enabled=true;
@@ -513,8 +511,7 @@ public class LoadoutController : MonoBehaviour {
 			return;
 		}
 
-        var damageValue = "_DAMAGE";
-		string key = MenuGlobalVariables.currentWeaponName+damageValue;
+		string key = MenuGlobalVariables.currentWeaponName+"_DAMAGE";
 		int v = SecurePlayerPrefs.GetInt(key);
 		if (v>=10){
 			return;
@@ -544,8 +541,7 @@ public class LoadoutController : MonoBehaviour {
 		}
 
 
-        var ammoValue = "_AMMO";
-		string key = MenuGlobalVariables.currentWeaponName+ammoValue;
+		string key = MenuGlobalVariables.currentWeaponName+"_AMMO";
 		int v = SecurePlayerPrefs.GetInt(key);
 		if (v>=10){
 			return;
@@ -573,8 +569,7 @@ public class LoadoutController : MonoBehaviour {
 			return;
 		}
 
-        var clipValue = "_CLIPSIZE";
-		string key = MenuGlobalVariables.currentWeaponName+clipValue;
+		string key = MenuGlobalVariables.currentWeaponName+"_CLIPSIZE";
 		int v = SecurePlayerPrefs.GetInt(key);
 		if (v>=10){
 			return;

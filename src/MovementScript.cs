@@ -69,9 +69,7 @@ public class MovementScript : MonoBehaviour {
 	}
 	
 	void UpdateMoveSpeed () {
-		bool aiming = GlobalVariables.aiming;
-		
-		if (aiming) {
+		if (GlobalVariables.aiming) {
 			movementSpeed = _aimingSpeed;
 		}
 		else {

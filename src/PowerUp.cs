@@ -44,9 +44,8 @@ public class PowerUp : MonoBehaviour
             shimmerSr.color = normalColor;
 		}
 
-		Transform m = meshes[thisPowerUp-1];
-		m.gameObject.SetActive(true);
-		mesh = m;
+		mesh = meshes[thisPowerUp-1];
+		mesh.gameObject.SetActive(true);
 		mr = mesh.GetComponent<MeshRenderer>();
 		mr.enabled = true;
         shimmerSr.enabled = true;

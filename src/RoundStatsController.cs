@@ -100,8 +100,7 @@ public class RoundStatsController : MonoBehaviour {
 		}
 
 
-		float waitTime = 0;
-		waitTime = 1f/countTo;
+		float waitTime = 1f/countTo;
 
 
 		int count = 0;

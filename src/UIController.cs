@@ -473,11 +473,9 @@ public class UIController : MonoBehaviour
 
         float timeStamp = Time.time + (pauseTime / 10) * 6;
 
-        float speed = roundBlinkSpeed;
-
         while (Time.time < timeStamp)
         {
-            roundText.color = new Color(roundText.color.r, roundText.color.g, roundText.color.b,  Mathf.Sin(Time.time * speed) + blinkSinOffset);
+            roundText.color = new Color(roundText.color.r, roundText.color.g, roundText.color.b,  Mathf.Sin(Time.time * roundBlinkSpeed) + blinkSinOffset);
             yield return null;
         }
 

@@ -50,15 +50,7 @@ public class WeaponAiming : MonoBehaviour
         
         // The reticle's signed offset from the weapon, in the weapon's parent space like aimingPos.
         Vector3 reticleOffset = weapon.parent.InverseTransformPoint(reticlePos.position) - hipfirePos;
-
-        float distanceToHorizontalReticle = reticleOffset.y;
-        float distanceToverticalReticle = reticleOffset.x;
-        float distanceToZReticle = reticleOffset.z;
-        
-        aimingPos = new Vector3(
-            aimingPos.x - distanceToverticalReticle,
-            aimingPos.y - distanceToHorizontalReticle,
-            aimingPos.z - distanceToZReticle);
+        aimingPos -= reticleOffset;
     }
     
     private void Update()
@@ -72,8 +64,7 @@ public class WeaponAiming : MonoBehaviour
             return;
         
         GlobalVariables.aiming = !GlobalVariables.aiming;
-        bool aiming = GlobalVariables.aiming;
-        if (aiming)
+        if (GlobalVariables.aiming)
         {
             currentPos = aimingPos;
         }

@@ -86,9 +86,8 @@ public class WeaponCrosshair : MonoBehaviour
     
     private void PlayerAiming()
     {
-        bool aiming = GlobalVariables.aiming;
         dynamicFadeSpeed = fadeSpeed;
-        if (aiming)
+        if (GlobalVariables.aiming)
         {
             currentSize = smallSize;
             currentColor = new Color(currentColor.r, currentColor.g, currentColor.b, clearValue);

@@ -111,10 +111,9 @@ public class WeaponEffects : MonoBehaviour
     
     private void HandleOnHit()
     {
-        RaycastHit[] hits = GlobalVariables.latestPlayerHits;
         if (useBulletTraces && Random.Range(0, tracerRandomAmount) == 0)
         {
-            StartCoroutine(ShowBulletTracers(hits));
+            StartCoroutine(ShowBulletTracers(GlobalVariables.latestPlayerHits));
         }
     }
     

@@ -128,8 +128,7 @@ namespace SecPlayerPrefs
                 return default(T) == null ? new T() : default(T);
 
             string xml = SecurePlayerPrefs.GetString(key);
-            T copy = DeserializeObject(xml);
-            return copy;
+            return DeserializeObject(xml);
         }
 
 
@@ -152,14 +151,11 @@ namespace SecPlayerPrefs
         /// <returns>A string that represents Serialized object.</returns>
         private string SerializeObject(T pObject)
         {
-            string XmlizedString = null;
             MemoryStream memoryStream = new MemoryStream();
             XmlSerializer xs = new XmlSerializer(typeof(T));
             XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
             xs.Serialize(xmlTextWriter, pObject);
-            memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
-            XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
-            return XmlizedString;
+            return UTF8ByteArrayToString(memoryStream.ToArray());
         }
 
 
@@ -172,7 +168,6 @@ namespace SecPlayerPrefs
         {
             XmlSerializer xs = new XmlSerializer(typeof(T));
             MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(pXmlizedString));
-            XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
             XmlReaderSettings readerSettings = new XmlReaderSettings();
             // With no resolver, external references in the stored XML are not fetched.
             readerSettings.XmlResolver = null;
@@ -190,8 +185,7 @@ namespace SecPlayerPrefs
         private static string UTF8ByteArrayToString(byte[] characters)
         {
             UTF8Encoding encoding = new UTF8Encoding();
-            string constructedString = encoding.GetString(characters);
-            return constructedString;
+            return encoding.GetString(characters);
         }
 
 
@@ -203,8 +197,7 @@ namespace SecPlayerPrefs
         private static byte[] StringToUTF8ByteArray(string pXmlString)
         {
             UTF8Encoding encoding = new UTF8Encoding();
-            byte[] byteArray = encoding.GetBytes(pXmlString);
-            return byteArray;
+            return encoding.GetBytes(pXmlString);
         }
     }
 
