@@ -18,8 +18,8 @@ public class BloodyScreen : MonoBehaviour {
 
 	void UpdateBlood(){
 		float newHealth = GlobalVariables.currentHealth / 100f;
-		float targetHealth = newHealth - ((newHealth - (1f - newHealth)));
+		float bloodAlpha = newHealth - ((newHealth - (1f - newHealth)));
 
-		bloodyScreen.color = new Color(1,1,1, targetHealth);
+		bloodyScreen.color = new Color(1,1,1, bloodAlpha);
 	}
 }

@@ -188,13 +188,13 @@ public class BulletInteraction : MonoBehaviour
         {
             Vector3 dir = UnityEngine.Random.insideUnitSphere;
             int layerMask = 1 << 9;
-            RaycastHit hit2;
-            if (Physics.Raycast(point, dir, out hit2, bloodSplatterRaycastDistance, layerMask))
+            RaycastHit splatterHit;
+            if (Physics.Raycast(point, dir, out splatterHit, bloodSplatterRaycastDistance, layerMask))
             {
                 GameObject go = ObjectPooler.current.GetPooledObject(ObjectPooler.ObjectType.BloodSplatter);
 
-                go.transform.position = hit2.point + hit2.normal * decalOffset;
-                go.transform.rotation = Quaternion.LookRotation(-hit2.normal);
+                go.transform.position = splatterHit.point + splatterHit.normal * decalOffset;
+                go.transform.rotation = Quaternion.LookRotation(-splatterHit.normal);
                 go.SetActive(true);
             }
         }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class CameraMovementScript : MonoBehaviour {
 	
 	CNAbstractController RotateTouchpad;
-	bool ctr;
+	bool useGamepad;
 	[SerializeField]float rotationSpeedHipfire = 10f;
 	[SerializeField]float rotationSpeedAiming = 5f;
 	float rotationSpeed;
@@ -33,7 +33,7 @@ public class CameraMovementScript : MonoBehaviour {
 
 		rotationSpeed = rotationSpeedHipfire;
 
-		ctr = SecPlayerPrefs.SecurePlayerPrefs.GetBool("UseGamepad");
+		useGamepad = SecPlayerPrefs.SecurePlayerPrefs.GetBool("UseGamepad");
 	}
 
 	bool dead;
@@ -48,10 +48,10 @@ public class CameraMovementScript : MonoBehaviour {
 
 		if (dead) { return; }
 
-		if (RotateTouchpad != null || ctr) {
+		if (RotateTouchpad != null || useGamepad) {
 			// The touchpad drives rotation unless the gamepad option is set; the mouse or gamepad
 			// needs no touchpad.
-			if (!ctr) {
+			if (!useGamepad) {
 				// rotates the camera by velocity			
 				float playerEulerAnglesY = _parentTransformCache.localEulerAngles.y + (RotateTouchpad.GetAxis("Horizontal") * rotationSpeed); // get the heading
 				rotationY += RotateTouchpad.GetAxis("Vertical") * rotationSpeed; // get the pitch

@@ -9,7 +9,7 @@ using SecPlayerPrefs;
 /// </summary>
 public class EnemyBehaviour : MonoBehaviour {
 
-    private float _attackRate;
+    private float attackCooldown;
     /// <summary>
     /// True when an attack can be done.
     /// </summary>
@@ -117,7 +117,7 @@ public class EnemyBehaviour : MonoBehaviour {
         originalLayer = root.layer;
         // Attacks per second become seconds of cooldown: attackRate 1 gives 1 s, and 2 gives 0.5
         // s.
-        _attackRate = 1f / attackRate;
+        attackCooldown = 1f / attackRate;
     }
 
 	void OnEnable () 
@@ -256,7 +256,7 @@ public class EnemyBehaviour : MonoBehaviour {
         
 		PlayerEventHandler.FirePlayerEventTakeDamage(attackDamage);
 		
-		// cooledDown stays false for _attackRate seconds, so Update cannot call DealDamage again
+		// cooledDown stays false for attackCooldown seconds, so Update cannot call DealDamage again
 		// before then.
 		StartCoroutine(CoolDown());
 	}
@@ -265,7 +265,7 @@ public class EnemyBehaviour : MonoBehaviour {
 	private IEnumerator CoolDown()
 	{
 		cooledDown = false;
-		yield return new WaitForSeconds(_attackRate);
+		yield return new WaitForSeconds(attackCooldown);
 		cooledDown = true;
 	}
 

@@ -75,7 +75,7 @@ public class InputEventHandler : MonoBehaviour {
 	
 	// StoppedMelee
 	public delegate void InputEventStoppedMelee();
-    public static event InputEventStartedMelee onInputStoppedMelee;
+    public static event InputEventStoppedMelee onInputStoppedMelee;
     
 	public void FireInputEventStoppedMelee()
 	{

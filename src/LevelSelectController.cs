@@ -94,9 +94,9 @@ public class LevelSelectController : MonoBehaviour
 
 	void CheckMapUnlocks()
 	{
-		bool level = SecPlayerPrefs.SecurePlayerPrefs.GetBool("MAP_02_UNLOCKED");
+		bool map02Unlocked = SecPlayerPrefs.SecurePlayerPrefs.GetBool("MAP_02_UNLOCKED");
 
-		if (level)
+		if (map02Unlocked)
 			map_02_panel.SetActive(false);
 	}
 }

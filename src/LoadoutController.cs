@@ -106,7 +106,7 @@ public class LoadoutController : MonoBehaviour {
     public Image			slowmoCreditsIcon;
     public Image			infammoCreditsIcon;
 
-    string					space = "_";
+    string					separator = "_";
 	public float			fadeSpeed = 8f;
 	bool					canSwitch = true;
 
@@ -315,8 +315,8 @@ public class LoadoutController : MonoBehaviour {
 			SecurePlayerPrefs.SetBool("American",true);
 		}
 
-		int wO = SecurePlayerPrefs.GetInt("WeaponsOwned");
-		SecurePlayerPrefs.SetInt("WeaponsOwned",wO+1);
+		int weaponsOwned = SecurePlayerPrefs.GetInt("WeaponsOwned");
+		SecurePlayerPrefs.SetInt("WeaponsOwned",weaponsOwned+1);
 		SocialController.CheckAchievements();
 
 
@@ -407,7 +407,7 @@ public class LoadoutController : MonoBehaviour {
 			return;
 		}
 
-		string sku = MenuGlobalVariables.currentWeaponName+space+sightName;
+		string sku = MenuGlobalVariables.currentWeaponName+separator+sightName;
 
 
 		//purchase with credits
@@ -438,10 +438,10 @@ public class LoadoutController : MonoBehaviour {
 		if (!MenuGlobalVariables.currentWeaponUnlocked){
 			return;
 		}
-		string sku = MenuGlobalVariables.currentWeaponName+space+sightName;
+		string sku = MenuGlobalVariables.currentWeaponName+separator+sightName;
 		Logger.AddLogMsg("select:"+sku);
-		bool isWeapUnlocked = SecurePlayerPrefs.GetBool(sku);
-		if (!isWeapUnlocked){
+		bool isSightUnlocked = SecurePlayerPrefs.GetBool(sku);
+		if (!isSightUnlocked){
 			UnlockSight(sightName);
 			return;
 		}

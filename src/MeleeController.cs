@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,8 +27,6 @@ public class MeleeController : MonoBehaviour
     [Tooltip("Which recoil level the gun should have, higher level -> more recoil.")]
     [Header("Camera Recoil")]
     public int recoilLevel = 1;
-
-    static Func<RaycastHit, float> po;
 
     // Damages
     [Header("Attack Varaibles")]

@@ -3,7 +3,7 @@ using UnityEngine;
 [RequireComponent(typeof (CharacterController))]
 public class MovementScript : MonoBehaviour {
 	
-	bool ctr;
+	bool useGamepad;
 	
 	/// <summary>
 	/// Base speeds; the PowerUp pair replaces them while the double-speed boost lasts.
@@ -96,7 +96,7 @@ public class MovementScript : MonoBehaviour {
 		characterController = GetComponent<CharacterController>();
 		mainCameraTransform = Camera.main.GetComponent<Transform>();
 		
-		ctr = SecPlayerPrefs.SecurePlayerPrefs.GetBool("UseGamepad");
+		useGamepad = SecPlayerPrefs.SecurePlayerPrefs.GetBool("UseGamepad");
 	}
 	
 	// Update is called once per frame
@@ -114,7 +114,7 @@ public class MovementScript : MonoBehaviour {
 		float h_vClassic = Input.GetAxis ("Horizontal");
 		float v_vClassic = Input.GetAxis ("Vertical");
 		
-		if (ctr) {
+		if (useGamepad) {
 			// With a gamepad, an open store skips the whole frame, including gravity and
 			// publishing the position.
 			if (GlobalVariables.storeOpen) { return; }

@@ -21,9 +21,9 @@ public class ParticleBurstOnEnable : MonoBehaviour
 	void Awake ()
     {
         particles = GetComponent<ParticleSystem>();
-        int Settings = SecPlayerPrefs.SecurePlayerPrefs.GetInt("ParticlesLevel");
+        int particlesLevel = SecPlayerPrefs.SecurePlayerPrefs.GetInt("ParticlesLevel");
 
-        switch (Settings)
+        switch (particlesLevel)
         {
             case 1:
                 minBurstCount = 0;

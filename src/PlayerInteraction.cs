@@ -43,8 +43,8 @@ public class PlayerInteraction : MonoBehaviour {
 	void UpdateInteraction()
 	{
 		RaycastHit hit;
-		int layer = 1 << interactionLayer;
-		if(Physics.Raycast(tr.position, tr.forward, out hit, dist, layer))
+		int layerMask = 1 << interactionLayer;
+		if(Physics.Raycast(tr.position, tr.forward, out hit, dist, layerMask))
 		{
 			hitting = true;
 			string tag = hit.collider.tag;

@@ -5,7 +5,7 @@ public class RoundManager : MonoBehaviour
 {
 	int currentRound;
 	[SerializeField] float roundPauseTime = 4f;
-    int[] currentRoundEnemyAmount = new int[10] { 3, 6, 10, 12, 15, 18, 20, 22, 24, 26};
+    int[] enemyAmountPerRound = new int[10] { 3, 6, 10, 12, 15, 18, 20, 22, 24, 26};
 
 	void Awake ()
 	{
@@ -40,13 +40,13 @@ public class RoundManager : MonoBehaviour
 		currentRound++;
 		GlobalVariables.currentRound = currentRound;
 		GameEventHandler.FireGameEventUpdateUI();
-        if (currentRoundEnemyAmount.Length < currentRound)
+        if (enemyAmountPerRound.Length < currentRound)
         {
-            GlobalVariables.currentRoundEnemyAmount = currentRoundEnemyAmount[currentRoundEnemyAmount.Length-1];
+            GlobalVariables.currentRoundEnemyAmount = enemyAmountPerRound[enemyAmountPerRound.Length-1];
         }
         else
         {
-            GlobalVariables.currentRoundEnemyAmount = currentRoundEnemyAmount[currentRound-1];
+            GlobalVariables.currentRoundEnemyAmount = enemyAmountPerRound[currentRound-1];
         }
 		
 	}

@@ -60,7 +60,7 @@ public class RoundStatsController : MonoBehaviour {
 		StartCoroutine (StatsSeq (round, score, kills, credits));
 	}
 
-	private IEnumerator StatsSeq (int round, int points, int kills, int credits)
+	private IEnumerator StatsSeq (int round, int score, int kills, int credits)
 	{
 		creditsText.text = "+ 0";
 		yield return new WaitForSeconds (2f);
@@ -68,7 +68,7 @@ public class RoundStatsController : MonoBehaviour {
 		yield return StartCoroutine (Counter (null, roundText, null, round));
 		roundHighscoreText.SetActive (roundNewHigh);
 
-		yield return StartCoroutine (Counter (null, pointsText, null, points));
+		yield return StartCoroutine (Counter (null, pointsText, null, score));
 		yield return new WaitForSeconds (0.3f);
 		pointsHighscoreText.SetActive (scoreNewHigh);
 

@@ -7,34 +7,34 @@ public class RuntimeGraphicSettings : MonoBehaviour
 
     void Awake()
     {
-        int s = SecPlayerPrefs.SecurePlayerPrefs.GetInt("ParticlesLevel");
-        GlobalVariables.particlesLevel = s;
-        int em = 0;
-        int dm = 0;
-        switch (s)
+        int particlesLevel = SecPlayerPrefs.SecurePlayerPrefs.GetInt("ParticlesLevel");
+        GlobalVariables.particlesLevel = particlesLevel;
+        int sparksRate = 0;
+        int dustRate = 0;
+        switch (particlesLevel)
         {
             case 1:
-                em = 0;
-                dm = 0;
+                sparksRate = 0;
+                dustRate = 0;
                 break;
             case 2:
-                em = 10;
-                dm = 5;
+                sparksRate = 10;
+                dustRate = 5;
                 break;
             case 3:
-                em = 30;
-                dm = 15;
+                sparksRate = 30;
+                dustRate = 15;
                 break;
             case 4:
-                em = 50;
-                dm = 20;
+                sparksRate = 50;
+                dustRate = 20;
                 break;
             default:
                 {
                     break;
                 }
         }
-        sparks.emissionRate = em;
-        dust.emissionRate = dm;
+        sparks.emissionRate = sparksRate;
+        dust.emissionRate = dustRate;
     }
 }

@@ -34,12 +34,12 @@ public class RuntimePriceScript : MonoBehaviour
         {
             return;
         }
-        float aE = ammoExpensiveOriginal + 100 * (round - increaseStart);
-        float aC = ammoCheapOriginal + 100 * (round - increaseStart);
-        aE = Mathf.Clamp(aE, 0, ammoExpensiveMax);
-        aC = Mathf.Clamp(aC, 0, ammoCheapMax);
-        PurchaseList.ammoExpensive = aE;
-        PurchaseList.ammoCheap = aC;
+        float expensivePrice = ammoExpensiveOriginal + 100 * (round - increaseStart);
+        float cheapPrice = ammoCheapOriginal + 100 * (round - increaseStart);
+        expensivePrice = Mathf.Clamp(expensivePrice, 0, ammoExpensiveMax);
+        cheapPrice = Mathf.Clamp(cheapPrice, 0, ammoCheapMax);
+        PurchaseList.ammoExpensive = expensivePrice;
+        PurchaseList.ammoCheap = cheapPrice;
         UpdateGame();
     }
 

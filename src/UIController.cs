@@ -26,7 +26,7 @@ public class UIController : MonoBehaviour
     public RoundStatsController statsController;
     public GameObject miniMapParent;
     private EventSystem inputEventSystem;
-    private bool ctr;
+    private bool useGamepad;
 
     [Space(20)]
     public Text roundNumber;
@@ -106,8 +106,6 @@ public class UIController : MonoBehaviour
 
     #region Script variables
     private string defaultPriceText = "Cost: ";
-
-    private static Dictionary<string, int> pn;
     #endregion
 
     #region MonoBehaviour Methods
@@ -208,9 +206,9 @@ public class UIController : MonoBehaviour
         switchText.color = buttonColor;
         meleeText.color = buttonColor;
 
-        bool s = SecPlayerPrefs.SecurePlayerPrefs.GetBool("ShowButtonText");
+        bool showButtonText = SecPlayerPrefs.SecurePlayerPrefs.GetBool("ShowButtonText");
 
-        if (s)
+        if (showButtonText)
         {
             shootText.enabled = true;
             reloadText.enabled = true;
@@ -229,9 +227,9 @@ public class UIController : MonoBehaviour
 
         // If controller is used, disable the UI buttons, otherwise buttons will conflict with keyboard/mouse movements.
 
-        ctr = SecPlayerPrefs.SecurePlayerPrefs.GetBool("UseGamepad");
+        useGamepad = SecPlayerPrefs.SecurePlayerPrefs.GetBool("UseGamepad");
 
-        if (ctr)
+        if (useGamepad)
         {
             shootButton.gameObject.SetActive(false);
             reloadButton.gameObject.SetActive(false);
@@ -243,11 +241,11 @@ public class UIController : MonoBehaviour
         // Configure the input modules of the EventSystem depending on whether a gamepad is used,
         // so that the player can interact with the UI by using the gamepad.
 
-        GameObject e = GameObject.Find("EventSystem");
-        inputEventSystem = e.GetComponent<EventSystem>();
+        GameObject eventSystemObject = GameObject.Find("EventSystem");
+        inputEventSystem = eventSystemObject.GetComponent<EventSystem>();
         inputEventSystem.SetSelectedGameObject(null);
-        e.GetComponent<StandaloneInputModule>().allowActivationOnMobileDevice = ctr;
-        e.GetComponent<TouchInputModule>().allowActivationOnStandalone = ctr;
+        eventSystemObject.GetComponent<StandaloneInputModule>().allowActivationOnMobileDevice = useGamepad;
+        eventSystemObject.GetComponent<TouchInputModule>().allowActivationOnStandalone = useGamepad;
     }
 
     private IEnumerator StartSeq()
@@ -270,7 +268,7 @@ public class UIController : MonoBehaviour
     #region General functions
     private void SetSelectedButton(GameObject button)
     {
-        if (!ctr)
+        if (!useGamepad)
             return;
         inputEventSystem.SetSelectedGameObject(button);
     }

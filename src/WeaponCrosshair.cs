@@ -16,7 +16,7 @@ public class WeaponCrosshair : MonoBehaviour
     [SerializeField]
     private LayerMask whatToSee = new LayerMask();
     [SerializeField] [Header("Sight Variables")] private float enemyViewDist = 100;
-    private float _sightUpdateRate;
+    private float sightUpdateInterval;
     [SerializeField] private float sightUpdateRate = 5;
     
     private Transform weaponCam;
@@ -41,7 +41,7 @@ public class WeaponCrosshair : MonoBehaviour
     
     private void Start()
     {
-        _sightUpdateRate = 1 / sightUpdateRate;
+        sightUpdateInterval = 1 / sightUpdateRate;
         
         crosshair.rectTransform.sizeDelta = new Vector2(crosshairSize, crosshairSize);
         originalSize = crosshair.rectTransform.sizeDelta;
@@ -80,7 +80,7 @@ public class WeaponCrosshair : MonoBehaviour
             {
                 currentColor = new Color(fullValue, fullValue, fullValue, currentColor.a);
             }
-            yield return new WaitForSeconds(_sightUpdateRate);
+            yield return new WaitForSeconds(sightUpdateInterval);
         }
     }
     

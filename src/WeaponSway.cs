@@ -5,7 +5,7 @@ public class WeaponSway : MonoBehaviour
     CNAbstractController Touchpad;
     CNAbstractController Joystick;
 
-    bool ctr;
+    bool useGamepad;
     
     [Header("References")]
     [SerializeField] Transform weaponCam;
@@ -46,12 +46,12 @@ public class WeaponSway : MonoBehaviour
         smoothTime = smoothTimeHipfire;
         positionOffset = positionOffsetHipfire;
 
-        ctr = SecPlayerPrefs.SecurePlayerPrefs.GetBool("UseGamepad");
+        useGamepad = SecPlayerPrefs.SecurePlayerPrefs.GetBool("UseGamepad");
     }
 
     void Update ()
 	{
-        if (!ctr)
+        if (!useGamepad)
         {
             tiltCameraAroundX = Touchpad.GetAxis("Vertical") * tiltAngle;
             tiltCameraAroundY = Touchpad.GetAxis("Horizontal") * tiltAngle;
