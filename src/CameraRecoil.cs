@@ -123,7 +123,7 @@ public class CameraRecoil : MonoBehaviour
 
 
 
-    //Game Hit
+    //Weapon fired
 
     void AddRecoil()
     {

@@ -118,8 +118,8 @@ public class EnemyController : MonoBehaviour {
 
 
     /// <summary>
-    /// Receive a delegate by the event public Event GameEventNewRound, found in GameManager.cs.
-    /// This starts the spawning and send messages to generate the new enemy values.
+    /// Receive a delegate by the event onGameNewRound, found in GameEventHandler.cs.
+    /// This starts the spawning and calculates the new enemy values.
     /// </summary>
     /// <param name="round">The round number.</param>
     void NewRound(int round)

@@ -5,8 +5,8 @@ using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
 // Depends heavily on public static FireGameEventUpdateUI(); from GameEventHandler.cs. This fires the event that updates the UI visuals.
-// Depends heavily on public static StoreEventOpen() & StoreEventClose() from StoreEventHandler.cs.
-// Depends heavily on public static PlayerEventInteraction() & PlayerEventDeath() from PlayerEventHandler.cs.
+// Depends heavily on public static FireStoreEventOpen() & FireStoreEventClose() from StoreEventHandler.cs.
+// Depends heavily on public static FirePlayerEventInteraction() & FirePlayerEventDeath() from PlayerEventHandler.cs.
 
 // Contains the functionality for working with the in-game UI.
 
